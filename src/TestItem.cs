@@ -15,7 +15,7 @@ namespace SilverlightApplication24
             get { return selectValue; }
             set {
                 selectValue = value;
-                OnProeprtyChanged("SelectProperty");
+                OnPropertyChanged("SelectProperty");
             }
         }
 
@@ -51,7 +51,7 @@ namespace SilverlightApplication24
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        void OnProeprtyChanged( string info )
+        void OnPropertyChanged( string info )
         { 
             if( PropertyChanged != null )
                 PropertyChanged( this , new PropertyChangedEventArgs( info ) );
